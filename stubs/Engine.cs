@@ -87,6 +87,8 @@ namespace UnityEngine
             GameObject copy = new GameObject(original.name) { tag = original.tag };
             copy.SetActive(original.activeSelf);
             copy.transform.parent = parent;
+            copy.transform.position = original.transform.position;
+            copy.transform.localScale = original.transform.localScale;
             original.components.Skip(1).ToList().ForEach(c => copy.Add(c.Clone()));
             original.transform.children.ForEach(t => Copy(t.gameObject, copy.transform));
             return copy;
