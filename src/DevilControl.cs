@@ -89,7 +89,7 @@ public class DevilControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs every frame once targeted, stepping through the hero's animation: idle/takeOff shows
+    /// Runs every frame while targeted, stepping through the hero's animation: idle/takeOff shows
     /// the aim, fight starts "die", circle shatters the body.
     /// </summary>
     void DongBoVoiPlayer()
@@ -130,6 +130,7 @@ public class DevilControl : MonoBehaviour
                 // The object lives 5 seconds more so pieces and souls can fly; soulDelayToShow
                 // must stay under 5 or souls never appear.
                 Destroy(gameObject, 5f);
+                readyToDie = false;
             }
         }
     }

@@ -74,6 +74,7 @@ public class GameTests
         Assert.True(!SoundEffect.instance.Monster.enabled && s.sounds.oneShots.Contains(s.sound.clipDemonExplore));
         Assert.All(d.breakObj, p => Assert.True(p.GetComponent<Rigidbody2D>() is { gravityScale: 0.2f, totalForce.x: not 0 }));
         Frames(0.9f);
+        Assert.Single(s.sounds.oneShots);
         Assert.False(d.soulParent.activeSelf);
         Frames(0.2f);
         Assert.True(d.soulParent.activeSelf && d.souls[1].GetComponent<Rigidbody2D>().totalForce.x != 0);
