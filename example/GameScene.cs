@@ -73,7 +73,7 @@ public class GameScene
         s.sounds = Add<AudioSource>("SoundManager");
         s.sound = s.sounds.gameObject.AddComponent<SoundManager>();
         s.sound.clipTouch = new AudioClip { name = "touch" };
-        s.sound.clipDemonExplore = new AudioClip { name = "demonExplore" };
+        s.sound.clipDemonExplode = new AudioClip { name = "demonExplode" };
         s.sound.clipNewRecord = new AudioClip { name = "newRecord" };
         s.sound.clipGameover = new AudioClip { name = "gameover" };
         s.sound.clipVictory = new AudioClip { name = "victory" };

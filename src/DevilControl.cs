@@ -124,7 +124,7 @@ public class DevilControl : MonoBehaviour
             if (myAni.GetCurrentAnimatorStateInfo(0).IsName("die"))
             {
                 SoundEffect.instance.Monster.enabled = false;
-                SoundManager.instance.soundDemonExplore();
+                SoundManager.instance.soundDemonExplode();
                 BreakBody();
                 particleBlood.SetActive(true);
                 // The object lives 5 seconds more so pieces and souls can fly; soulDelayToShow

@@ -8,7 +8,7 @@ public class SoundManager : MonoBehaviour
     public static SoundManager instance { get; set; }
 
     public AudioClip clipTouch;
-    public AudioClip clipDemonExplore;
+    public AudioClip clipDemonExplode;
     public AudioClip clipNewRecord;
     public AudioClip clipGameover;
     public AudioClip clipVictory;
@@ -28,9 +28,9 @@ public class SoundManager : MonoBehaviour
         play(clipTouch);
     }
 
-    public void soundDemonExplore()
+    public void soundDemonExplode()
     {
-        play(clipDemonExplore);
+        play(clipDemonExplode);
     }
 
     public void soundNewRecord()

@@ -71,7 +71,7 @@ public class GameTests
         Assert.True(s.hero.transform.position == target && !d.aim.activeSelf);
         Until(() => !d.body.activeSelf);
         Assert.True(d.transform.position == stopped && d.breakParent.activeSelf && d.particleBlood.activeSelf);
-        Assert.True(!SoundEffect.instance.Monster.enabled && s.sounds.oneShots.Contains(s.sound.clipDemonExplore));
+        Assert.True(!SoundEffect.instance.Monster.enabled && s.sounds.oneShots.Contains(s.sound.clipDemonExplode));
         Assert.All(d.breakObj, p => Assert.True(p.GetComponent<Rigidbody2D>() is { gravityScale: 0.2f, totalForce.x: not 0 }));
         Frames(0.9f);
         Assert.Single(s.sounds.oneShots);
