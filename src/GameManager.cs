@@ -111,8 +111,8 @@ public class GameManager : MonoBehaviour
 
             Vector3 _posSpawn = new Vector3(_newPos, 0, 0);
 
-            GameObject _a = Instantiate(vatcanPrefab[vatcanIndex], _posSpawn, Quaternion.identity);
-            _a.transform.parent = transform;
+            GameObject _obstacle = Instantiate(vatcanPrefab[vatcanIndex], _posSpawn, Quaternion.identity);
+            _obstacle.transform.parent = transform;
 
             lastSpawnPos = _newPos + vatcanleng[vatcanIndex] / 2;
 
